@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -244,5 +245,56 @@ namespace Galvalix {
     public struct FIXED {
         public Int16 fract;
         public Int16 value;
+    }
+
+    // DISPLAY_DEVICEA, as user32's EnumDisplayDevices fills it.
+    [StructLayout(LayoutKind.Sequential)]
+    public struct DisplayDevice {
+        public int cb;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+        public string DeviceName;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
+        public string DeviceString;
+        public int StateFlags;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
+        public string DeviceID;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
+        public string DeviceKey;
+    }
+
+    // DEVMODEA in its display form, as user32's EnumDisplaySettings fills it.
+    [StructLayout(LayoutKind.Sequential)]
+    public struct DEVMODE {
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+        public string dmDeviceName;
+        public Int16 dmSpecVersion;
+        public Int16 dmDriverVersion;
+        public Int16 dmSize;
+        public Int16 dmDriverExtra;
+        public int dmFields;
+        public POINTL dmPosition;
+        public int dmDisplayOrientation;
+        public int dmDisplayFixedOutput;
+        public Int16 dmColor;
+        public Int16 dmDuplex;
+        public Int16 dmYResolution;
+        public Int16 dmTTOption;
+        public Int16 dmCollate;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+        public string dmFormName;
+        public Int16 dmLogPixels;
+        public int dmBitsPerPel;
+        public int dmPelsWidth;
+        public int dmPelsHeight;
+        public int dmDisplayFlags;
+        public int dmDisplayFrequency;
+        public int dmICMMethod;
+        public int dmICMIntent;
+        public int dmMediaType;
+        public int dmDitherType;
+        public int dmReserved1;
+        public int dmReserved2;
+        public int dmPanningWidth;
+        public int dmPanningHeight;
     }
 }
