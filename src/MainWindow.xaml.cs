@@ -114,11 +114,11 @@ namespace Galvalix {
                     }
 
                     // A file whose content is empty or the literal null deserializes to null and
-                    // is treated like a missing file.
+                    // is treated like a missing file; a missing section leaves its page's defaults.
                     if (config != null) {
-                        (graphic_page as Graphic).SetSettings(config.GRAPHIC);
-                        (sound_page as sound).setSettings(config.SOUND);
-                        (other_page as other).setSettings(config.OTHER);
+                        if (config.GRAPHIC != null) (graphic_page as Graphic).SetSettings(config.GRAPHIC);
+                        if (config.SOUND != null) (sound_page as sound).setSettings(config.SOUND);
+                        if (config.OTHER != null) (other_page as other).setSettings(config.OTHER);
 
 
                         // The launcher section is not edited here; it is kept only so that
@@ -170,7 +170,7 @@ namespace Galvalix {
          */
         private void save_config_Click(object sender, RoutedEventArgs e) {
             // Any parse failure inside write_config throws before Close, so the window stays open;
-            // the file has already been truncated by then.
+            // the file is only written after every value has been parsed.
             write_config();
             Close();
         }
@@ -180,12 +180,12 @@ namespace Galvalix {
         }
 
         /// <summary>
-        /// File.CreateText truncates the file before the values are read and parsed, so an
-        /// exception below leaves it empty or partial.
+        /// The JSON is built in memory and written to the file only after every value has been
+        /// read and parsed, so an exception below leaves the existing file untouched.
         /// </summary>
         private void write_config() {
             //Crea il file e scrive le configurazioni
-            using (StreamWriter sw = File.CreateText("Galvalix.json")) {
+            using (StringWriter sw = new StringWriter()) {
                 //Prende le configurazioni dalla finestra del configurator
                 var temp_config_grafica = (graphic_page as Graphic).GetSettings();
                 var temp_config_sound = (sound_page as sound).getSettings();
@@ -208,7 +208,7 @@ namespace Galvalix {
 
                 Console.WriteLine(temp_config_sound["VOICE_VOLUME"]);
                 SOUND_CONFIG musica = new SOUND_CONFIG {
-                    MUSIC_VOLUME = float.Parse(temp_config_sound["MUSIC_VOLUME"]),
+                    MUSIC_VOLUME = float.Parse(temp_config_sound["MUSIC_VOLUME"], System.Globalization.CultureInfo.InvariantCulture),
                     VOICE_VOLUME = uint.Parse(temp_config_sound["VOICE_VOLUME"])
                 };
 
@@ -232,6 +232,7 @@ namespace Galvalix {
 
                 // Indented formatting; WriteLine adds a trailing newline after the JSON.
                 sw.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(configurazione, Newtonsoft.Json.Formatting.Indented));
+                File.WriteAllText("Galvalix.json", sw.ToString());
             }
         }
     }

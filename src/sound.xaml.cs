@@ -28,7 +28,7 @@ namespace Galvalix
             else
             {
                 // Music snaps in 0.1 steps from 0 to 1, and effects in whole steps from 0 to 5.
-                settings["MUSIC_VOLUME"] = this.music_volume.Value.ToString();
+                settings["MUSIC_VOLUME"] = this.music_volume.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 settings["VOICE_VOLUME"] = this.effects_volume.Value.ToString();
             }
             return settings;
