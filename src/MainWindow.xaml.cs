@@ -70,14 +70,14 @@ namespace Galvalix {
             readConfig();
             Main.Content = graphic_page;
 
-            //Salavo in una lista tutti i bottoni tranne gli ultimi 2
+            //Salva in una lista tutti i bottoni delle pagine
             foreach (Button button in buttons_panel.Children) {
                 // The cast in the foreach throws if the panel ever holds a child that is not a
                 // Button; this check only skips null entries.
                 if (button != null)
                     button_list.Add(button);
             }
-            // Marks the graphic tab as selected to match the page shown above; spawTab later
+            // Marks the graphic tab as selected to match the page shown above; swapTab later
             // resets every listed button to LightGray first.
             show_graphic_page_button.Background = Brushes.White;
         }
@@ -129,22 +129,22 @@ namespace Galvalix {
             }
         }
 
-        private void ShopGraphicPanel(object sender, RoutedEventArgs e) {
+        private void ShowGraphicPage(object sender, RoutedEventArgs e) {
             Main.Content = graphic_page;
-            spawTab(sender as Button);
+            swapTab(sender as Button);
         }
 
         private void ShowSoundPage(object sender, RoutedEventArgs e) {
             Main.Content = sound_page;
-            spawTab(sender as Button);
+            swapTab(sender as Button);
         }
 
         private void ShowOtherPage(object sender, RoutedEventArgs e) {
             Main.Content = other_page;
-            spawTab(sender as Button);
+            swapTab(sender as Button);
         }
 
-        private void spawTab(Button clicked) {
+        private void swapTab(Button clicked) {
 
             foreach (Button button in button_list) {
                 button.Background = Brushes.LightGray;
@@ -162,7 +162,7 @@ namespace Galvalix {
 
 
             Main.Content = graphic_page;
-            spawTab(show_graphic_page_button);
+            swapTab(show_graphic_page_button);
         }
         /*
          * Eventi pulsantiera 
