@@ -68,8 +68,7 @@ namespace Galvalix
             {
                 // The " Hz" suffix is part of the item text; GetSettings and SetSettings both
                 // depend on this exact format.
-                uint tmp = (uint)i;
-                this.frequencies_combobox.Items.Add(tmp.ToString() + " Hz");
+                this.frequencies_combobox.Items.Add(i.ToString() + " Hz");
             }
             this.frequencies_combobox.SelectedIndex = 0;
             // This sort is overwritten by the full width-then-height sort on the next line.
@@ -119,7 +118,7 @@ namespace Galvalix
         /// </summary>
         public void SetSettings(GRAPHIC_CONFIG config)
         {
-            Size settings_resolution = new Size((double)config.WIDTH, (double)config.HEIGHT);
+            Size settings_resolution = new Size(config.WIDTH, config.HEIGHT);
             // Builds the same "W x H" text that LoadScreenInfo writes, so a saved resolution this
             // machine does not offer falls back to index 0, the largest one.
             int resolutions_combobox_id = this.resolutions_comboBox.Items.IndexOf(settings_resolution.Width + " x " + settings_resolution.Height);

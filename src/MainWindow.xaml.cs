@@ -16,9 +16,9 @@ namespace Galvalix {
     /// Logica di interazione per MainWindow.xaml
     /// </summary>
     public partial class MainWindow : System.Windows.Window {
-        private Page graphic_page;
-        private Page sound_page;
-        private Page other_page;
+        private Graphic graphic_page;
+        private sound sound_page;
+        private other other_page;
         private List<Button> button_list = new List<Button>();
 
         private LAUNCHER_CONFIG actual_launcher_config;
@@ -83,8 +83,7 @@ namespace Galvalix {
         }
 
         private void set_icon() {
-            Icon resource = Galvalix.Properties.Resources.logoQuavora;
-            this.Icon = this.IconToImageSource(resource);
+            this.Icon = this.IconToImageSource(Galvalix.Properties.Resources.logoQuavora);
         }
 
         private void readConfig() {
@@ -95,7 +94,7 @@ namespace Galvalix {
                 using (StreamReader sr = new StreamReader("Galvalix.json")) {
                     String line = sr.ReadToEnd();
 
-                    CONFIG config = null; ;
+                    CONFIG config = null;
 
                     try {
                         //Deserializa il file 
@@ -116,9 +115,9 @@ namespace Galvalix {
                     // A file whose content is empty or the literal null deserializes to null and
                     // is treated like a missing file; a missing section leaves its page's defaults.
                     if (config != null) {
-                        if (config.GRAPHIC != null) (graphic_page as Graphic).SetSettings(config.GRAPHIC);
-                        if (config.SOUND != null) (sound_page as sound).setSettings(config.SOUND);
-                        if (config.OTHER != null) (other_page as other).setSettings(config.OTHER);
+                        if (config.GRAPHIC != null) graphic_page.SetSettings(config.GRAPHIC);
+                        if (config.SOUND != null) sound_page.setSettings(config.SOUND);
+                        if (config.OTHER != null) other_page.setSettings(config.OTHER);
 
 
                         // The launcher section is not edited here; it is kept only so that
@@ -187,9 +186,9 @@ namespace Galvalix {
             //Crea il file e scrive le configurazioni
             using (StringWriter sw = new StringWriter()) {
                 //Prende le configurazioni dalla finestra del configurator
-                var temp_config_grafica = (graphic_page as Graphic).GetSettings();
-                var temp_config_sound = (sound_page as sound).getSettings();
-                var temp_config_other = (other_page as other).getSettings();
+                var temp_config_grafica = graphic_page.GetSettings();
+                var temp_config_sound = sound_page.getSettings();
+                var temp_config_other = other_page.getSettings();
 
                 //Crea le strutture dati in base alla finestra del configurator
                 GRAPHIC_CONFIG grafica = new GRAPHIC_CONFIG {
